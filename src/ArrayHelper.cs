@@ -1,0 +1,61 @@
+using System;
+using UnityEngine;
+
+public static class ArrayHelper
+{
+	public static T AddArrayElement<T>(ref T[] array, object obj)
+	{
+		// Throws InvalidCastException when obj is not a T.
+		return ArrayHelper.AddArrayElement<T>(ref array, (T)obj);
+	}
+
+	public static T AddArrayElement<T>(ref T[] array) where T : new()
+	{
+		return ArrayHelper.AddArrayElement<T>(ref array, Activator.CreateInstance<T>());
+	}
+
+	/// <summary>
+	/// Each call copies into a new array one longer, so adding n elements copies O(n²) items. A
+	/// null array becomes a one-element array.
+	/// </summary>
+	public static T AddArrayElement<T>(ref T[] array, T elToAdd)
+	{
+		bool flag = array == null;
+		if (flag)
+		{
+			array = new T[1];
+			array[0] = elToAdd;
+			return elToAdd;
+		}
+		T[] array2 = new T[array.Length + 1];
+		array.CopyTo(array2, 0);
+		array2[array.Length] = elToAdd;
+		array = array2;
+		return elToAdd;
+	}
+
+	public static void DeleteArrayElement<T>(ref T[] array, int index)
+	{
+		// An out-of-range index only logs a warning and leaves the array unchanged; a null array
+		// throws.
+		bool flag = index >= array.Length || index < 0;
+		if (flag)
+		{
+			Logger.LogWarning("invalid index in DeleteArrayElement: " + index, LogLevel.Warning, "NONE");
+		}
+		else
+		{
+			// Example: length 4, index 1 keeps items 0, 2, 3 in a new length-3 array.
+			T[] array2 = new T[array.Length - 1];
+			for (int i = 0; i < index; i++)
+			{
+				array2[i] = array[i];
+			}
+			for (int i = index + 1; i < array.Length; i++)
+			{
+				array2[i - 1] = array[i];
+			}
+			array = array2;
+		}
+	}
+}

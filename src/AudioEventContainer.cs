@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class AudioEventContainer : ScriptableObject
+{
+	public int Volume;
+
+	public List<BaseAudioEvent> Events;
+
+	public AudioEventContainer()
+	{
+	}
+
+	public void OnEnable()
+	{
+		// Assets created before Events was serialized load with a null list, so it is created here
+		// before any caller adds to it.
+		bool flag = this.Events == null;
+		if (flag)
+		{
+			this.Events = new List<BaseAudioEvent>();
+		}
+		base.hideFlags = HideFlags.HideInHierarchy;
+	}
+}

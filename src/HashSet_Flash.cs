@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Adds no members to HashSet&lt;T&gt;.
+/// </summary>
+public class HashSet_Flash<T> : HashSet<T>
+{
+	public HashSet_Flash()
+	{
+	}
+}

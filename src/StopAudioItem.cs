@@ -1,0 +1,17 @@
+using System;
+
+[Serializable]
+public class StopAudioItem : BaseAudioEvent
+{
+	public string AudioItemName;
+
+	public StopAudioItem()
+	{
+	}
+
+	public override void Execute()
+	{
+		// Stops the audio item named by AudioItemName.
+		AudioController.Stop(this.AudioItemName);
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+
+[Serializable]
+public class StopCategory : BaseAudioEvent
+{
+	public string CategoryName;
+
+	public StopCategory()
+	{
+	}
+
+	public override void Execute()
+	{
+		// Stops the whole category immediately with a zero fade.
+		AudioController.StopCategory(this.CategoryName, 0f);
+	}
+}
