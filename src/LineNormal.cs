@@ -91,9 +91,8 @@ public class LineNormal
     public LineNormal(LineNormal origin, float stepDistance)
     {
         m_length = origin.m_length;
-        // m_linePoints is still the empty field list here, so SpreadPoints fills it from origin.
-        // If the step count comes out below 2 nothing is copied and this line stays empty while
-        // Length keeps origin's value.
+        // Origin's points are copied first, so a line too short for two steps keeps them.
+        m_linePoints.AddRange(origin.m_linePoints);
         SpreadPoints(stepDistance, origin.m_linePoints);
     }
 
@@ -156,6 +155,7 @@ public class LineNormal
     {
         m_length = origin.m_length;
         m_linePoints.Clear();
+        m_linePoints.AddRange(origin.m_linePoints);
         SpreadPoints(stepDistance, origin.m_linePoints);
     }
 
@@ -406,8 +406,7 @@ public class LineNormal
         LinePointNormal newPoint = new LinePointNormal(sourcePoints[0]);
         newList.Add(newPoint);
 
-        // pLastChange and m_length track the resampled points. m_length is rebuilt from zero, so
-        // the final copied endpoint's own gap is not added.
+        // pLastChange and m_length track the resampled points; m_length is rebuilt from zero.
         Vector3 pLastChange = sourcePoints[0].Position;
         int iCurPoint = 1;
         m_length = 0;
@@ -430,6 +429,8 @@ public class LineNormal
         // The last source point is always appended so the ends are kept exactly. If the steps
         // finished short of the end, the last gap can be shorter or longer than stepDistance.
         newPoint = new LinePointNormal(sourcePoints[sourcePoints.Count - 1]);
+        newPoint.DistanceFromPrevious = Vector3.Distance(pLastChange, newPoint.Position);
+        m_length += newPoint.DistanceFromPrevious;
         newList.Add(newPoint);
         m_linePoints.Clear();
         m_linePoints.AddRange(newList);

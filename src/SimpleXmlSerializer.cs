@@ -4,6 +4,8 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 
+public delegate object ctor();
+
 public class SimpleXmlSerializer
 {
     /// <summary>
@@ -63,13 +65,18 @@ public class SimpleXmlSerializer
     }
 
     /// <summary>
-    /// Returns an empty string.
+    /// Saves the object to a string using XML serialization.
     /// </summary>
     /// <param name="data">object to save</param>
-    /// <returns>an empty string</returns>
+    /// <returns>string representing the object</returns>
     public string SaveToString(object data)
     {
         StringBuilder sb = new StringBuilder();
+        using (XmlWriter writer = XmlWriter.Create(sb, Settings))
+        {
+            XmlSerializer serializer = new XmlSerializer(data.GetType());
+            serializer.Serialize(writer, data);
+        }
         return sb.ToString();
     }
 

@@ -42,9 +42,8 @@ public class SpriteBatchInfos
         // that resolves to the same name.
         foreach (var element in ManualElements)
         {
-            // A {addon} part is replaced by that add-on's property, and any text before '{' is
-            // dropped. If "hat" maps to "red", both "{hat}_01" and "x{hat}_01" resolve to
-            // "red_01".
+            // A {addon} part is replaced by that add-on's property. If "hat" maps to "red",
+            // "x{hat}_01" resolves to "xred_01".
             var newName = element.Name;
             var start = newName.IndexOf('{');
             var end = newName.IndexOf('}');
@@ -52,7 +51,7 @@ public class SpriteBatchInfos
             {
                 var addonName = newName.Substring(start + 1, end - (start + 1));
                 var replaceByName = TexturesModifier.GetAddonProperty(addonName); 
-                newName = replaceByName + newName.Substring(end + 1, newName.Length - (end + 1));
+                newName = newName.Substring(0, start) + replaceByName + newName.Substring(end + 1, newName.Length - (end + 1));
             }
             if (newName == name)
                 return element;

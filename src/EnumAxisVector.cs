@@ -1,0 +1,8 @@
+public enum EnumAxisVector
+{
+    AxisX,
+    AxisY,
+    AxisZ,
+    AxisMax,
+    AxisMin
+}

@@ -1,0 +1,11 @@
+public enum EnumComparator
+{
+    Equal,
+    NotEqual,
+    Greater,
+    GreaterOrEqual,
+    GreaterAbs,
+    Less,
+    LessAbs,
+    LessOrEqual
+}

@@ -1,0 +1,5 @@
+public enum EnumEquality
+{
+    Equal,
+    NotEqual
+}

@@ -1,0 +1,5 @@
+public enum EnumEventComparer
+{
+    GreaterOrEqual,
+    LessOrEqual
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A node that holds child nodes.
+/// </summary>
+public interface IBehaviorNodeParent
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Something that owns and runs script nodes.
+/// </summary>
+public interface IScriptOwner
+{
+}
