@@ -65,6 +65,7 @@ public class FacebookFeedButton : MonoBehaviour
         tex.Apply();
 
         byte[] screenshot = tex.EncodeToPNG();
+        Destroy(tex);
         var wwwForm = new WWWForm();
 
         wwwForm.AddBinaryData("image", screenshot, "InteractiveConsole.png");

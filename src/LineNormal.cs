@@ -178,6 +178,7 @@ public class LineNormal
     /// <param name="position"></param>
     public void Initialize(Vector3 position)
     {
+        m_length = 0;
         m_linePoints.Clear();
         var point = new LinePointNormal();
         point.Position = position;
@@ -431,7 +432,7 @@ public class LineNormal
         newPoint = new LinePointNormal(sourcePoints[sourcePoints.Count - 1]);
         newPoint.DistanceFromPrevious = Vector3.Distance(pLastChange, newPoint.Position);
         m_length += newPoint.DistanceFromPrevious;
-        newList.Add(newPoint);
+        AddPoint(newList, newPoint);
         m_linePoints.Clear();
         m_linePoints.AddRange(newList);
     }

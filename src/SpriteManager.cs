@@ -30,6 +30,7 @@ public class SpriteBatchInfos
         if (Elements == null)
         {
             Debug.LogError("error : " + Name + " can't find " + name, LogLevel.Error, "NONE");
+            return null;
         }
 
         foreach (var spriteElement in Elements)
@@ -135,6 +136,8 @@ public class SpriteManager : MonoBehaviour
             m_spriteBatchs = new List<SpriteBatch>();
 
         var spriteBatchInfos = GetSpriteBatchInfos(spriteBatchName);
+        if (spriteBatchInfos == null)
+            return null;
 
         var go = new GameObject("Spritebatch : " + spriteBatchName);
         // A layer of -1 means the "Default" layer.

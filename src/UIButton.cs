@@ -142,6 +142,7 @@ public class UIButton : UIButtonColor
     IEnumerator AnimationClick()
     {
         m_isDelaying = true;
+        s_alreadyUsed = true;
 
         TweenScale scale = gameObject.GetComponent<TweenScale>();
 

@@ -35,7 +35,8 @@ public class UIButtonActivate : MonoBehaviour
         if (SelfOnly)
         {
             // SelfOnly sets the target's own active flag through GameObject.SetActive.
-            target.SetActive(state);
+            if (target != null)
+                target.SetActive(state);
             yield break;
         }
         

@@ -66,6 +66,7 @@ public class LineNormalTests
         Assert.Equal(11, line.PointCount);
         line.Initialize(new Vector3(7, 0, 7));
         Assert.Equal(1, line.PointCount);
+        Assert.Equal(0f, line.Length);
         Assert.Equal(11, origin.PointCount);
     }
 

@@ -10,6 +10,8 @@ public abstract class SceneTest
 {
     protected SceneTest()
     {
+        // Clears the static flag by which a button's click blocks every button until its cooldown ends.
+        new GameObject().AddComponent<UIButton>().Reset();
         Engine.Clear();
     }
 
