@@ -20,8 +20,7 @@ public static class ArrayHelper
 	/// </summary>
 	public static T AddArrayElement<T>(ref T[] array, T elToAdd)
 	{
-		bool flag = array == null;
-		if (flag)
+		if (array == null)
 		{
 			array = new T[1];
 			array[0] = elToAdd;
@@ -38,8 +37,7 @@ public static class ArrayHelper
 	{
 		// An out-of-range index only logs a warning and leaves the array unchanged; a null array
 		// throws.
-		bool flag = index >= array.Length || index < 0;
-		if (flag)
+		if (index >= array.Length || index < 0)
 		{
 			Logger.LogWarning("invalid index in DeleteArrayElement: " + index, LogLevel.Warning, "NONE");
 		}

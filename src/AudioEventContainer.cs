@@ -17,8 +17,7 @@ public class AudioEventContainer : ScriptableObject
 	{
 		// Assets created before Events was serialized load with a null list, so it is created here
 		// before any caller adds to it.
-		bool flag = this.Events == null;
-		if (flag)
+		if (this.Events == null)
 		{
 			this.Events = new List<BaseAudioEvent>();
 		}

@@ -81,7 +81,7 @@ public class LineNormal
         m_length = origin.m_length;
         m_linePoints = new List<LinePointNormal>();
         foreach (LinePointNormal point in origin.m_linePoints)
-            m_linePoints.Add(new LinePointNormal((LinePointNormal)point));
+            m_linePoints.Add(new LinePointNormal(point));
     }
 
     /// <summary>
@@ -104,7 +104,7 @@ public class LineNormal
         m_length = origin.m_length;
         m_linePoints = new List<LinePointNormal>();
         foreach (LinePointNormal point in origin.m_linePoints)
-            m_linePoints.Add(new LinePointNormal((LinePointNormal)point));
+            m_linePoints.Add(new LinePointNormal(point));
         // Shift must run before SpreadPoints: it moves points along the normals and recomputes the
         // gaps, and the resampling is measured on those new gaps.
         Shift(shift);
@@ -167,7 +167,7 @@ public class LineNormal
         m_length = origin.m_length;
         m_linePoints.Clear();
         foreach (LinePointNormal point in origin.m_linePoints)
-            m_linePoints.Add(new LinePointNormal((LinePointNormal)point));
+            m_linePoints.Add(new LinePointNormal(point));
         Shift(shift);
         SpreadPoints(stepDistance);
     }
