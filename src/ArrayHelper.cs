@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public static class ArrayHelper
@@ -6,12 +5,12 @@ public static class ArrayHelper
 	public static T AddArrayElement<T>(ref T[] array, object obj)
 	{
 		// Throws InvalidCastException when obj is not a T.
-		return ArrayHelper.AddArrayElement<T>(ref array, (T)obj);
+		return AddArrayElement(ref array, (T)obj);
 	}
 
 	public static T AddArrayElement<T>(ref T[] array) where T : new()
 	{
-		return ArrayHelper.AddArrayElement<T>(ref array, Activator.CreateInstance<T>());
+		return AddArrayElement(ref array, new T());
 	}
 
 	/// <summary>
@@ -26,10 +25,10 @@ public static class ArrayHelper
 			array[0] = elToAdd;
 			return elToAdd;
 		}
-		T[] array2 = new T[array.Length + 1];
-		array.CopyTo(array2, 0);
-		array2[array.Length] = elToAdd;
-		array = array2;
+		T[] newArray = new T[array.Length + 1];
+		array.CopyTo(newArray, 0);
+		newArray[array.Length] = elToAdd;
+		array = newArray;
 		return elToAdd;
 	}
 
@@ -44,16 +43,16 @@ public static class ArrayHelper
 		else
 		{
 			// Example: length 4, index 1 keeps items 0, 2, 3 in a new length-3 array.
-			T[] array2 = new T[array.Length - 1];
+			T[] newArray = new T[array.Length - 1];
 			for (int i = 0; i < index; i++)
 			{
-				array2[i] = array[i];
+				newArray[i] = array[i];
 			}
 			for (int i = index + 1; i < array.Length; i++)
 			{
-				array2[i - 1] = array[i];
+				newArray[i - 1] = array[i];
 			}
-			array = array2;
+			array = newArray;
 		}
 	}
 }

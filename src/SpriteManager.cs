@@ -160,11 +160,11 @@ public class SpriteManager : MonoBehaviour
     public SpriteBatchInfos GetSpriteBatchInfos(string spriteBatchName)
     {
 
-        foreach (var batchInfose in SpritebatchInfos)
+        foreach (var batchInfos in SpritebatchInfos)
         {
-            if (spriteBatchName == batchInfose.Name)
+            if (spriteBatchName == batchInfos.Name)
             {
-                return batchInfose;
+                return batchInfos;
             }
         }
         return null;
