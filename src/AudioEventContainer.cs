@@ -9,18 +9,14 @@ public class AudioEventContainer : ScriptableObject
 
 	public List<BaseAudioEvent> Events;
 
-	public AudioEventContainer()
-	{
-	}
-
 	public void OnEnable()
 	{
 		// Assets created before Events was serialized load with a null list, so it is created here
 		// before any caller adds to it.
-		if (this.Events == null)
+		if (Events == null)
 		{
-			this.Events = new List<BaseAudioEvent>();
+			Events = new List<BaseAudioEvent>();
 		}
-		base.hideFlags = HideFlags.HideInHierarchy;
+		hideFlags = HideFlags.HideInHierarchy;
 	}
 }

@@ -11,12 +11,8 @@ public abstract class BaseAudioEvent : ScriptableObject
 	/// </summary>
 	public abstract void Execute();
 
-	protected BaseAudioEvent()
-	{
-	}
-
 	public void OnEnable()
 	{
-		base.hideFlags = HideFlags.HideInHierarchy;
+		hideFlags = HideFlags.HideInHierarchy;
 	}
 }

@@ -5,7 +5,4 @@ using System.Collections.Generic;
 /// </summary>
 public class HashSet_Flash<T> : HashSet<T>
 {
-	public HashSet_Flash()
-	{
-	}
 }

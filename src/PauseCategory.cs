@@ -6,13 +6,9 @@ public class PauseCategory : BaseAudioEvent
 	public string CategoryName;
 	public float Fade;
 
-	public PauseCategory()
-	{
-	}
-
 	public override void Execute()
 	{
 		// Pauses every sound in the named category, fading out over Fade.
-		AudioController.PauseCategory(this.CategoryName, this.Fade);
+		AudioController.PauseCategory(CategoryName, Fade);
 	}
 }

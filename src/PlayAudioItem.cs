@@ -5,13 +5,9 @@ public class PlayAudioItem : BaseAudioEvent
 {
 	public string AudioItemName;
 
-	public PlayAudioItem()
-	{
-	}
-
 	public override void Execute()
 	{
 		// Plays the audio item named by AudioItemName.
-		AudioController.Play(this.AudioItemName);
+		AudioController.Play(AudioItemName);
 	}
 }

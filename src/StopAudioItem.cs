@@ -5,13 +5,9 @@ public class StopAudioItem : BaseAudioEvent
 {
 	public string AudioItemName;
 
-	public StopAudioItem()
-	{
-	}
-
 	public override void Execute()
 	{
 		// Stops the audio item named by AudioItemName.
-		AudioController.Stop(this.AudioItemName);
+		AudioController.Stop(AudioItemName);
 	}
 }

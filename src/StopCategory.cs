@@ -5,13 +5,9 @@ public class StopCategory : BaseAudioEvent
 {
 	public string CategoryName;
 
-	public StopCategory()
-	{
-	}
-
 	public override void Execute()
 	{
 		// Stops the whole category immediately with a zero fade.
-		AudioController.StopCategory(this.CategoryName, 0f);
+		AudioController.StopCategory(CategoryName, 0f);
 	}
 }
