@@ -71,7 +71,6 @@ using System.Xml.Serialization;
 [XmlInclude(typeof(SpawnTank))]
 [XmlInclude(typeof(WaitForComboAction))]
 [XmlInclude(typeof(SquadShootTarget))]
-[XmlInclude(typeof(SquadShootTarget))]
 [XmlInclude(typeof(SpawnPrefabs))]
 [XmlInclude(typeof(WaitSquadPercentAlive))]
 [XmlInclude(typeof(UnitAwayFromPoint))]
